@@ -1,0 +1,72 @@
+using UnityEngine;
+
+public class SC_EggMaterial : MonoBehaviour {
+
+    private GameObject mainControl;
+    public string eggMaterial;
+    public bool randomize;
+
+	void Start () {
+        mainControl = GameObject.Find("MainControl");
+        if(randomize) {
+            GoRandom();
+        }
+	}
+
+    /// <summary>
+    /// Rerolls until it lands on an unlocked homunculus; with Homun1 always unlocked by LockAll
+    /// this ends. If no homunculus is unlocked it loops forever.
+    /// </summary>
+    private void GoRandom() {
+        int randomEgg = 0;
+        string checkEgg = "Homun1";
+        string randNew = "Default";
+
+        bool Now = false;
+        while (!Now) {
+            // The integer Range excludes the maximum, so this gives 1 to 3.
+            randomEgg = Random.Range(1, 4);
+            
+            switch (randomEgg) {
+                case 1:
+                    checkEgg = "Homun1";
+                    randNew = "Default";
+                break;
+                case 2:
+                    checkEgg = "Homun2";
+                    randNew = "Sea";
+                break;
+                case 3:
+                    checkEgg = "Homun3";
+                    randNew = "Rat";
+                break;
+            }
+
+            if (mainControl.GetComponent<SC_SaveControl>().ValidateWeapon(checkEgg)) {
+                Now = true;
+                eggMaterial = randNew;
+                ValidateMaterial();
+            }
+        }
+    }
+
+    public void ValidateMaterial() {
+        // An unknown material name leaves " ", so the load finds nothing and the renderer gets no
+        // material.
+        string MatName = " ";
+        switch(eggMaterial) {
+            case "Default":
+                MatName = "Mat_Egg_Default";
+            break;
+            case "Sea":
+                MatName = "Mat_Egg_Sea";
+            break;
+            case "Rat":
+                MatName = "Mat_Egg_Rat";
+            break;
+        }
+
+        Material matBBM = Resources.Load("Mats/Eggs/" + MatName) as Material;
+        GetComponent<MeshRenderer>().material = matBBM;
+    }
+}

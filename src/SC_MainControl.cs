@@ -272,7 +272,8 @@ public class SC_MainControl : MonoBehaviour {
         // been used.
         SyringeGO.GetComponent<SkinnedMeshRenderer>().SetBlendShapeWeight(0, 0);
 
-        // Ads run when the counter equals 3; no code here increments it.
+        // Each hatched creature counts; ads run when the counter reaches 3.
+        homunCounter++;
         if (homunCounter == 3) {
             homunCounter = 0;
             StartCoroutine(homunCounterADS());

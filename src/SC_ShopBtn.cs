@@ -120,7 +120,7 @@ public class SC_ShopBtn : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// TimeSpan.Minutes is only the minutes part (0 to 59), not the total, so 1 h 3 min gives 3.
+	/// Whole minutes since the stored time, as SC_TimeControl counts them, so 1 h 3 min gives 63.
 	/// </summary>
 	int GetDifference(){
 		if (PlayerPrefs.HasKey("sysString")){
@@ -132,7 +132,7 @@ public class SC_ShopBtn : MonoBehaviour {
 			long temp2 = Convert.ToInt64 (sysString);
 			oldDate = DateTime.FromBinary (temp2);
 			difference = currentDate.Subtract (oldDate);
-			minuteDifference = difference.Minutes;
+			minuteDifference = (int)difference.TotalMinutes;
 		} else {
 			minuteDifference = 9999;
 		}

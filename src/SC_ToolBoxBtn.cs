@@ -73,8 +73,7 @@ public class SC_ToolBoxBtn : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Same rule as in the shop button: only the minutes part counts, and 9999 when no time is
-	/// stored.
+	/// Same rule as in the shop button: whole minutes count, and 9999 when no time is stored.
 	/// </summary>
 	int GetDifference(){
 		if (PlayerPrefs.HasKey("sysString")){
@@ -84,7 +83,7 @@ public class SC_ToolBoxBtn : MonoBehaviour {
 			long temp2 = Convert.ToInt64 (sysString);
 			oldDate = DateTime.FromBinary (temp2);
 			difference = currentDate.Subtract (oldDate);
-			minuteDifference = difference.Minutes;
+			minuteDifference = (int)difference.TotalMinutes;
 
 		} else {
 			minuteDifference = 9999;

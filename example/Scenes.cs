@@ -73,14 +73,20 @@ public static class Scenes
         cam.tag = "MainCamera";
         cam.transform.rotation = Quaternion.Euler(45, 0, 0);
 
-        Thing("Table", new Vector3(0, -0.25f, 0), "Surface", new Vector3(8, 0.5f, 5)).layer = 8;
-        Thing("Floor", new Vector3(0, -3, 0), "Surface", new Vector3(60, 1, 60)).layer = 8;
+        foreach (var (name, y, size) in new[] { ("Table", -0.25f, new Vector3(8, 0.5f, 5)), ("Floor", -3f, new Vector3(60, 1, 60)) })
+        {
+            GameObject surface = Make(name, new Vector3(0, y, 0));
+            surface.tag = "Surface";
+            surface.layer = 8;
+            Add<BoxCollider>(surface, c => c.size = size);
+        }
         GameObject work = Make("PF_WorkPlace", Vector3.zero);
         work.tag = "WorkPlace";
         Add<CapsuleCollider>(work, c => { c.isTrigger = true; c.center = new Vector3(0, 2, 0); c.radius = 0.7f; c.height = 4; c.enabled = false; });
-        GameObject dead = Make("DeadPlace", new Vector3(10, 0, 0));
+        // Where things that fall off the table end, just above the floor
+        GameObject dead = Make("DeadPlace", new Vector3(0, -2, 0));
         dead.tag = "DeadPlace";
-        Add<BoxCollider>(dead, c => { c.isTrigger = true; c.size = new Vector3(10, 10, 30); });
+        Add<BoxCollider>(dead, c => { c.isTrigger = true; c.size = new Vector3(60, 1, 60); });
 
         GameObject main = new GameObject("MainControl");
         GameObject hud = Make("MoveHud", Vector3.zero, null, typeof(LineRenderer), typeof(Animator));
@@ -232,7 +238,6 @@ public static class Scenes
             weapon.GetComponent<Animator>().enabled = false;
             Add<SC_Weapon>(weapon, w => w.objectID = id);
             Add<AmmoHolder>(weapon, a => a.ammo = 1);
-            Add<DragHeight>(weapon, d => d.dragHeight = 0.5f);
             Prefab("Tools/" + name, weapon);
         }
         foreach (var (name, x, type) in new[] { ("PF_Mine", -0.5f, 1), ("PF_MineEaster", 3.3f, 3) })
@@ -308,8 +313,8 @@ public static class Scenes
         Draggable(body, "Homun", false, 1);
         GameObject head = Thing("Head", root.transform.position + new Vector3(0, 0.45f, 0), "Homun", new Vector3(0.3f, 0.3f, 0.3f), body.transform, typeof(ConfigurableJoint));
         Add<SC_HomunPart>(head, p => { p.produceSound = true; p.isBreakable = true; p.isHead = true; p.mainMesh = mesh; });
-        GameObject arm = Thing("Arm", root.transform.position + new Vector3(0.4f, 0, 0), "Homun", new Vector3(0.3f, 0.1f, 0.1f), root.transform, typeof(ConfigurableJoint));
-        Add<SC_HomunPart>(arm, p => { p.isBreakable = true; p.randomLarge = true; p.mainMesh = mesh; });
+        GameObject arm = Thing("Arm", root.transform.position + new Vector3(0.4f, -0.2f, 0), "Homun", new Vector3(0.3f, 0.1f, 0.1f), root.transform, typeof(ConfigurableJoint));
+        Add<SC_HomunPart>(arm, p => { p.produceSound = true; p.isBreakable = true; p.randomLarge = true; p.mainMesh = mesh; });
         Make("Hand", arm.transform.position + new Vector3(0.2f, 0, 0), arm.transform);
         return root;
     }

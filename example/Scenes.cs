@@ -82,7 +82,9 @@ public static class Scenes
         }
         GameObject work = Make("PF_WorkPlace", Vector3.zero);
         work.tag = "WorkPlace";
-        Add<CapsuleCollider>(work, c => { c.isTrigger = true; c.center = new Vector3(0, 2, 0); c.radius = 0.7f; c.height = 4; c.enabled = false; });
+        // The work place reaches high: with no gravity, a tool taken up again from the bench is lifted
+        // by its drag height from where it was let go.
+        Add<CapsuleCollider>(work, c => { c.isTrigger = true; c.center = new Vector3(0, 10, 0); c.radius = 0.7f; c.height = 20; c.enabled = false; });
         // Where things that fall off the table end, just above the floor
         GameObject dead = Make("DeadPlace", new Vector3(0, -2, 0));
         dead.tag = "DeadPlace";

@@ -58,9 +58,11 @@ static class Play
         player.Drag("Tool", "PF_WorkPlace");
         for (int i = 0; i < 3; i++) player.Do("tap Tool");
         player.Do("wait 7");
+        player.Drag("Tool", Over(new Vector3(3, 0, 1.5f)));
         player.Drag("Syringe", "PF_WorkPlace");
         for (int i = 0; i < 5; i++) player.Do("tap Syringe");
         player.Do("wait 7");
+        player.Drag("Syringe", Over(new Vector3(3, 0, 0.5f)));
         player.Drag("CurePack", "PF_WorkPlace");
         player.Do("wait 2");
     }

@@ -47,7 +47,7 @@ public class MenuTests
         Assert.Empty(Shown());
         player.Do("click Btn_GetGift");
         Assert.Equal(10, Play.Coins);
-        Assert.True(PlayerPrefs.GetInt("Gift_CC") == 1);
+        Assert.Equal(1, PlayerPrefs.GetInt("Gift_CC"));
         Assert.Null(GameObject.Find("Cube_Gift"));
         Assert.Null(GameObject.Find("Btn_GetGift"));
         Assert.Empty(Engine.errors);

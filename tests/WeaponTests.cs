@@ -64,8 +64,14 @@ public class WeaponTests
         Assert.Null(gun.transform.parent);
         Assert.Equal(Play.Get<SC_TouchInput>("MainControl").touchPosition, gun.transform.position);
         Assert.Equal(Vector3.zero, gun.transform.GetChild(0).GetComponent<LineRenderer>().GetPosition(1));
+    }
 
-        var ammo = gun.GetComponent<AmmoHolder>();
+    [Fact]
+    public void RechargeGivesBackTheAmmoOfTheStart()
+    {
+        Play.Start(pressPlay: false);
+        var ammo = Play.Spawn("Tools/PF_Laser").GetComponent<AmmoHolder>();
+        Engine.Frame();
         ammo.ammo = 3;
         ammo.Recharge();
         Assert.Equal(10, ammo.ammo);

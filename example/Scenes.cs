@@ -142,7 +142,8 @@ public static class Scenes
             Add<SC_ShopBtn>(b, s => { s.unlockString = unlock; s.price = price; s.unitPrice = unitPrice; });
             return b;
         };
-        GameObject homun1 = shopBtn("Homun1", 5, 5), homun2 = shopBtn("Homun2", 30, 5), homun3 = shopBtn("Homun3", 50, 5);
+        shopBtn("Homun1", 5, 5);
+        GameObject homun2 = shopBtn("Homun2", 30, 5), homun3 = shopBtn("Homun3", 50, 5);
         GameObject homun88 = shopBtn("Homun88", 20, 8), homun999 = shopBtn("Homun999", 20, 8);
         GameObject noAds = Btn("Btn_UnlockAll", shop.transform, () => main.GetComponent<SC_UnlockAll>().UnlockAll());
         Add<SC_UnlockAll>(main, u => { u.item1 = homun88; u.item2 = homun999; u.item3 = homun2; u.item4 = homun3; u.mainControl = main; u.addFreeBtn = noAds; });

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] static int nextId;
+        static int nextId;
         [NonSerialized] internal readonly int id = ++nextId;
         [NonSerialized] internal bool destroyed;
         [NonSerialized] string objectName;

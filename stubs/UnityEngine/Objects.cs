@@ -24,11 +24,10 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = Copy(source);
+            GameObject copy = Copy(original as GameObject);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            return copy as T;
         }
 
         /// <summary>
@@ -156,7 +155,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
         public Component GetComponent(string type) => components.Find(c => c.GetType().Name == type);
 
         public T[] GetComponents<T>()
@@ -265,7 +263,6 @@ namespace UnityEngine
             newParent?.children.Add(this);
         }
 
-        public Vector3 forward => rotation * Vector3.forward;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parentTransform is null ? 0 : parentTransform.children.IndexOf(this);

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public struct Ray
     {
@@ -100,7 +100,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public float mass = 1;
         public Vector3 velocity;
         public Vector3 angularVelocity;
 
@@ -108,13 +107,8 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * Time.deltaTime / mass; break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                case ForceMode.VelocityChange: velocity += force; break;
-            }
+            // A mass of 1: an impulse adds itself, a force its share of one frame.
+            velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
         }
 
         /// <summary>A push away from the point, weaker with distance, none beyond the radius.</summary>
@@ -161,13 +155,14 @@ namespace UnityEngine
             List<Collider> all = Colliders();
             all.Sort((a, b) => a.id.CompareTo(b.id));
             var bounds = all.ConvertAll(c => c.Bounds());
+            var bodies = all.ConvertAll(c => c.attachedRigidbody);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (a.gameObject == b.gameObject || (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody)) continue;
+                    if (a.gameObject == b.gameObject || (bodies[i] != null && bodies[i] == bodies[j])) continue;
                     if (Overlap(bounds[i], bounds[j])) now.Add((a, b));
                 }
             }

@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.Effects;
@@ -145,7 +146,7 @@ public static class Scenes
         shopBtn("Homun1", 5, 5);
         GameObject homun2 = shopBtn("Homun2", 30, 5), homun3 = shopBtn("Homun3", 50, 5);
         GameObject homun88 = shopBtn("Homun88", 20, 8), homun999 = shopBtn("Homun999", 20, 8);
-        GameObject noAds = Btn("Btn_UnlockAll", shop.transform, () => main.GetComponent<SC_UnlockAll>().UnlockAll());
+        GameObject noAds = Btn("Btn_UnlockAll", shop.transform, () => Store.Buy("UnlockAll", () => main.GetComponent<SC_UnlockAll>().UnlockAll()));
         Add<SC_UnlockAll>(main, u => { u.item1 = homun88; u.item2 = homun999; u.item3 = homun2; u.item4 = homun3; u.mainControl = main; u.addFreeBtn = noAds; });
         Make("_NewEggsPlace", new Vector3(-2.6f, 0.4f, 0.2f));
 

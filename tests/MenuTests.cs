@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -86,10 +87,15 @@ public class MenuTests
     }
 
     [Fact]
-    public void UnlockAllUnlocksAndIsAppliedAgainOnStart()
+    public void UnlockAllUnlocksOnlyWhenPaidAndIsAppliedAgainOnStart()
     {
         Player player = Play.Start();
         player.Do("click Btn_Shop");
+        player.Do("click Btn_UnlockAll");
+        foreach (string key in new[] { "AddFree", "Weapon2", "Weapon5", "Homun2", "Homun3" }) Assert.Equal(0, PlayerPrefs.GetInt(key));
+        Assert.True(Play.Get<Button>("Btn_UnlockAll").interactable);
+
+        Store.SetPaid("UnlockAll");
         player.Do("click Btn_UnlockAll");
         foreach (string key in new[] { "AddFree", "Weapon2", "Weapon5", "Homun2", "Homun3" }) Assert.Equal(1, PlayerPrefs.GetInt(key));
         Assert.False(Play.Get<Button>("Btn_UnlockAll").interactable);

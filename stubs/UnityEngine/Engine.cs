@@ -45,6 +45,7 @@ namespace UnityEngine
             Application.openedURLs.Clear();
             Application.quitRequested = false;
             Advertisements.Advertisement.Reset();
+            Purchasing.Store.Reset();
             Analytics.Analytics.events.Clear();
         }
 

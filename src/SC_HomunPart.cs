@@ -82,7 +82,7 @@ public class SC_HomunPart : MonoBehaviour
         {
             if (GetComponent<ConfigurableJoint>() != null)
             {
-                if(isHead == true)
+                if(isHead == true && produceSound == true)
                 {
                     painAudioSource.PlayOneShot((AudioClip)Resources.Load("Sfx/Homun/Dead"));
                 }

@@ -132,9 +132,8 @@ public class SC_TouchInput : MonoBehaviour {
              TouchPhase touch2Phase = touch2.phase;
              switch (touch2Phase) {
                 case TouchPhase.Began:
-                    // A second finger sends Use to the last touched object; this needs an earlier
-                    // first-finger hit.
-                    if (objectInTouch.transform.GetComponent<AmmoHolder>() != null) {
+                    // A second finger sends Use to the last touched object, if the first finger hit one.
+                    if (objectInTouch.transform != null && objectInTouch.transform.GetComponent<AmmoHolder>() != null) {
                         objectInTouch.transform.SendMessage("Use");
                     }
                 break;

@@ -61,8 +61,8 @@ public class SC_Weapon_Trigger : MonoBehaviour {
 			switch (weaponType) {
 				//MINAS
 			case 1:
-				// A collision with a creature sets this mine off even if it has already been set
-				// off, unlike the trigger path.
+				// A collision with a creature sets this mine off once, as the trigger path does.
+				if (inUse) break;
 				inUse = true;
 				gameObject.tag = "Pain";
 				Behaviour notParticle = gameObject.GetComponent ("Halo") as Behaviour;
@@ -92,7 +92,7 @@ public class SC_Weapon_Trigger : MonoBehaviour {
 				break;
 				//MINA HUEVO PASCUA
 			case 3:
-				if (GetComponent<SC_Object> ().used == true) {
+				if (!inUse && GetComponent<SC_Object> ().used == true) {
 					inUse = true;
 					gameObject.tag = "Pain";
 					gameObject.GetComponent<Rigidbody> ().isKinematic = true;

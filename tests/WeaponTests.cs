@@ -64,6 +64,13 @@ public class WeaponTests
         Assert.Null(gun.transform.parent);
         Assert.Equal(Play.Get<SC_TouchInput>("MainControl").touchPosition, gun.transform.position);
         Assert.Equal(Vector3.zero, gun.transform.GetChild(0).GetComponent<LineRenderer>().GetPosition(1));
+
+        // A second finger while the first hits nothing (above the horizon) uses nothing
+        player.Do("down 640 1000");
+        int played = AudioSource.played.Count;
+        player.Do("second");
+        Assert.Equal(played, AudioSource.played.Count);
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]

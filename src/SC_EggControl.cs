@@ -41,9 +41,9 @@ public class SC_EggControl : MonoBehaviour
     {
         eggHealth -= 22;
 
-        GameObject eggCrack = (GameObject)Resources.Load("Prefabs/PF_EggCrack") as GameObject;
+        GameObject eggCrack = Resources.Load("Prefabs/PF_EggCrack") as GameObject;
         Quaternion eggRot = Quaternion.Euler(new Vector3(-90, UnityEngine.Random.Range(0,360), 0));
-        eggCrack = (GameObject)Instantiate(eggCrack, eggCrack.transform.position, eggRot);
+        eggCrack = Instantiate(eggCrack, eggCrack.transform.position, eggRot);
         eggCrack.transform.parent = eggCracks.transform;
     }
 
@@ -79,47 +79,47 @@ public class SC_EggControl : MonoBehaviour
         {
             // Replaced only when eggMaterial is "Default", "Sea" or "Rat"; any other value keeps
             // this load result.
-            GameObject newBorn = (GameObject)Resources.Load(" ") as GameObject;
+            GameObject newBorn = Resources.Load(" ") as GameObject;
             switch (eggMaterial)
             {
                 case "Default":
-                    newBorn = (GameObject)Resources.Load("Prefabs/Creatures/PF_Homunculo") as GameObject;
+                    newBorn = Resources.Load("Prefabs/Creatures/PF_Homunculo") as GameObject;
                     break;
                 case "Sea":
-                    newBorn = (GameObject)Resources.Load("Prefabs/Creatures/PF_Shark") as GameObject;
+                    newBorn = Resources.Load("Prefabs/Creatures/PF_Shark") as GameObject;
                     break;
                 case "Rat":
-                    newBorn = (GameObject)Resources.Load("Prefabs/Creatures/PF_Rat") as GameObject;
+                    newBorn = Resources.Load("Prefabs/Creatures/PF_Rat") as GameObject;
                     break;
             }
-            GameObject newHomun = (GameObject)Instantiate(newBorn, newBorn.transform.position, newBorn.transform.rotation);
+            Instantiate(newBorn, newBorn.transform.position, newBorn.transform.rotation);
             // The 3 coins are granted on every ready hatch, whichever creature spawns.
             mainControl.GetComponent<SC_SaveControl>().NewCoins(3);
         }
         else
         {
-            GameObject defBorn = (GameObject)Resources.Load("Prefabs/PF_Yema") as GameObject;
-            GameObject defHomun = (GameObject)Instantiate(defBorn, defBorn.transform.position, defBorn.transform.rotation);
+            GameObject defBorn = Resources.Load("Prefabs/PF_Yema") as GameObject;
+            Instantiate(defBorn, defBorn.transform.position, defBorn.transform.rotation);
         }
     }
 
     void UpdateMaterial()
     {
 		// Default result when eggMaterial matches none of the cases below.
-		newMaterial = (Material)Resources.Load(" ") as Material;
+		newMaterial = Resources.Load(" ") as Material;
 		mainControl = GameObject.Find("MainControl");
 		// This adds one more AudioSource besides the one Start already created.
 		audioSource = gameObject.AddComponent<AudioSource>();
 		switch (eggMaterial)
         {
 			case "Default":
-				newMaterial = (Material)Resources.Load("Mats/Eggs/Mat_Egg_Default") as Material;
+				newMaterial = Resources.Load("Mats/Eggs/Mat_Egg_Default") as Material;
 				break;
 			case "Sea":
-				newMaterial = (Material)Resources.Load("Mats/Eggs/Mat_Egg_Sea") as Material;
+				newMaterial = Resources.Load("Mats/Eggs/Mat_Egg_Sea") as Material;
 				break;
 			case "Rat":
-				newMaterial = (Material)Resources.Load("Mats/Eggs/Mat_Egg_Rat") as Material;
+				newMaterial = Resources.Load("Mats/Eggs/Mat_Egg_Rat") as Material;
 				break;
 		}
 

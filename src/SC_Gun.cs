@@ -81,8 +81,8 @@ public class SC_Gun : MonoBehaviour
             // The ray line is shown for one short wait, then hidden by DeleteRay.
             StartCoroutine(DeleteRay());
             transform.GetChild(1).GetComponent<LineRenderer>().enabled = true;
-            GameObject fxImpact = (GameObject)Resources.Load("Prefabs/LaserHit") as GameObject;
-            GameObject instaImpact = (GameObject)Instantiate(fxImpact, hit.point, fxImpact.transform.rotation);
+            GameObject fxImpact = Resources.Load("Prefabs/LaserHit") as GameObject;
+            Instantiate(fxImpact, hit.point, fxImpact.transform.rotation);
         }
     }
 

@@ -40,9 +40,9 @@ public class SC_PumpkinEggControl : MonoBehaviour
     {
         eggHealth -= 22;
 
-        GameObject eggCrack = (GameObject)Resources.Load("Prefabs/PF_EggCrack") as GameObject;
+        GameObject eggCrack = Resources.Load("Prefabs/PF_EggCrack") as GameObject;
         Quaternion eggRot = Quaternion.Euler(new Vector3(-90, UnityEngine.Random.Range(0, 360), 0));
-        eggCrack = (GameObject)Instantiate(eggCrack, eggCrack.transform.position, eggRot);
+        eggCrack = Instantiate(eggCrack, eggCrack.transform.position, eggRot);
         eggCrack.transform.parent = eggCracks.transform;
     }
 
@@ -78,14 +78,14 @@ public class SC_PumpkinEggControl : MonoBehaviour
         // instead.
         if (ready == true)
         {
-            GameObject newBorn = (GameObject)Resources.Load("Prefabs/Creatures/PF_Pumpkin") as GameObject;
-            GameObject newHomun = (GameObject)Instantiate(newBorn, newBorn.transform.position, newBorn.transform.rotation);
+            GameObject newBorn = Resources.Load("Prefabs/Creatures/PF_Pumpkin") as GameObject;
+            Instantiate(newBorn, newBorn.transform.position, newBorn.transform.rotation);
             mainControl.GetComponent<SC_SaveControl>().NewCoins(3);
         }
         else
         {
-            GameObject defBorn = (GameObject)Resources.Load("Prefabs/PF_Yema") as GameObject;
-            GameObject defHomun = (GameObject)Instantiate(defBorn, defBorn.transform.position, defBorn.transform.rotation);
+            GameObject defBorn = Resources.Load("Prefabs/PF_Yema") as GameObject;
+            Instantiate(defBorn, defBorn.transform.position, defBorn.transform.rotation);
         }
     }
 

@@ -18,8 +18,8 @@ public class SC_RandomParts : MonoBehaviour {
 				if (isnoFake) {
 					// Both blend shape weights are drawn from 0 to 99 (integer range, upper bound
 					// excluded); only children marked isnoFake get them.
-					child.transform.GetComponent<SkinnedMeshRenderer> ().SetBlendShapeWeight (0, (float)Random.Range (0, 100));
-					child.transform.GetComponent<SkinnedMeshRenderer> ().SetBlendShapeWeight (1, (float)Random.Range (0, 100));
+					child.transform.GetComponent<SkinnedMeshRenderer> ().SetBlendShapeWeight (0, Random.Range (0, 100));
+					child.transform.GetComponent<SkinnedMeshRenderer> ().SetBlendShapeWeight (1, Random.Range (0, 100));
 				}
 			}
 

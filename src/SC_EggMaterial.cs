@@ -66,7 +66,6 @@ public class SC_EggMaterial : MonoBehaviour {
             break;
         }
 
-        Material matBBM = Resources.Load("Mats/Eggs/" + MatName) as Material;
-        GetComponent<MeshRenderer>().material = matBBM;
+        GetComponent<MeshRenderer>().material = Resources.Load("Mats/Eggs/" + MatName) as Material;
     }
 }

@@ -69,14 +69,7 @@ public class SC_LessonText : MonoBehaviour
 
     public bool InFade()
     {
-        bool canisFade = false;
-
         // True whenever opacity is not exactly 1, including partway through fading in.
-        if(opacValue != 1)
-        {
-            canisFade = true;
-        }
-
-        return canisFade;
+        return opacValue != 1;
     }
 }

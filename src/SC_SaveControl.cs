@@ -61,13 +61,11 @@ public class SC_SaveControl : MonoBehaviour {
     }
 
     public int GetCoins() {
-        int myCoins = PlayerPrefs.GetInt("Coins");
-        return myCoins;
+        return PlayerPrefs.GetInt("Coins");
     }
 
     public bool ValidateWeapon(string weaponName) {
-        int temp = PlayerPrefs.GetInt(weaponName);
-        if (temp == 1) {
+        if (PlayerPrefs.GetInt(weaponName) == 1) {
             return true;
         } else {
             return false;
@@ -89,8 +87,7 @@ public class SC_SaveControl : MonoBehaviour {
     }
 
     public bool GetStatusGift(string nameGift) {
-        int temp = PlayerPrefs.GetInt(nameGift);
-        if (temp == 1) {
+        if (PlayerPrefs.GetInt(nameGift) == 1) {
             return true;
         } else {
             return false;

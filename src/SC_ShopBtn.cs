@@ -129,8 +129,7 @@ public class SC_ShopBtn : MonoBehaviour {
 			string sysString = PlayerPrefs.GetString ("sysString");
 			// The stored string must be a DateTime.ToBinary value written as an integer; any other
 			// text makes Convert throw.
-			long temp2 = Convert.ToInt64 (sysString);
-			oldDate = DateTime.FromBinary (temp2);
+			oldDate = DateTime.FromBinary (Convert.ToInt64 (sysString));
 			difference = currentDate.Subtract (oldDate);
 			minuteDifference = (int)difference.TotalMinutes;
 		} else {

@@ -26,8 +26,7 @@ public class SC_TimeControl : MonoBehaviour {
 	{
 		if(PlayerPrefs.HasKey("sysString")){
 			currentDate = System.DateTime.UtcNow;
-			long lastTemp = Convert.ToInt64(PlayerPrefs.GetString("sysString"));
-			oldDate = DateTime.FromBinary(lastTemp);
+			oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("sysString")));
 			difference = currentDate.Subtract(oldDate);
 			minuteDifference = (int)difference.TotalMinutes;
 		}

@@ -80,8 +80,7 @@ public class SC_ToolBoxBtn : MonoBehaviour {
 			
 			currentDate = DateTime.UtcNow;
 			string sysString = PlayerPrefs.GetString ("sysString");
-			long temp2 = Convert.ToInt64 (sysString);
-			oldDate = DateTime.FromBinary (temp2);
+			oldDate = DateTime.FromBinary (Convert.ToInt64 (sysString));
 			difference = currentDate.Subtract (oldDate);
 			minuteDifference = (int)difference.TotalMinutes;
 

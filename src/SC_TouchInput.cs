@@ -128,9 +128,7 @@ public class SC_TouchInput : MonoBehaviour {
         }
 
         if (Input.touchCount > 1) {
-            Touch touch2 = Input.GetTouch(1);
-             TouchPhase touch2Phase = touch2.phase;
-             switch (touch2Phase) {
+            switch (Input.GetTouch(1).phase) {
                 case TouchPhase.Began:
                     // A second finger sends Use to the last touched object, if the first finger hit one.
                     if (objectInTouch.transform != null && objectInTouch.transform.GetComponent<AmmoHolder>() != null) {

@@ -20,31 +20,31 @@ public class SC_EggMaterial : MonoBehaviour {
     private void GoRandom() {
         int randomEgg = 0;
         string checkEgg = "Homun1";
-        string randNew = "Default";
+        string randomMaterial = "Default";
 
-        bool Now = false;
-        while (!Now) {
+        bool found = false;
+        while (!found) {
             // The integer Range excludes the maximum, so this gives 1 to 3.
             randomEgg = Random.Range(1, 4);
             
             switch (randomEgg) {
                 case 1:
                     checkEgg = "Homun1";
-                    randNew = "Default";
+                    randomMaterial = "Default";
                 break;
                 case 2:
                     checkEgg = "Homun2";
-                    randNew = "Sea";
+                    randomMaterial = "Sea";
                 break;
                 case 3:
                     checkEgg = "Homun3";
-                    randNew = "Rat";
+                    randomMaterial = "Rat";
                 break;
             }
 
             if (mainControl.GetComponent<SC_SaveControl>().ValidateWeapon(checkEgg)) {
-                Now = true;
-                eggMaterial = randNew;
+                found = true;
+                eggMaterial = randomMaterial;
                 ValidateMaterial();
             }
         }

@@ -56,8 +56,8 @@ public class SC_HomunPart : MonoBehaviour
         randomValue = UnityEngine.Random.Range(1, 6);
         if (randomValue < 3)
         {
-            GameObject bullethole = Resources.Load("Prefabs/PF_Blood") as GameObject;
-            Instantiate(bullethole, fleshPos, bullethole.transform.rotation);
+            GameObject blood = Resources.Load("Prefabs/PF_Blood") as GameObject;
+            Instantiate(blood, fleshPos, blood.transform.rotation);
             hitAudioSource.PlayOneShot((AudioClip)Resources.Load("Sfx/Blood/Flesh" + UnityEngine.Random.Range(1, 3)));
 
             if (isBreakable)

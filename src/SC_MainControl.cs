@@ -171,8 +171,8 @@ public class SC_MainControl : MonoBehaviour {
         }
     }
 
-    private void setCamera(bool setValue) {
-        if (setValue) {
+    private void setCamera(bool close) {
+        if (close) {
             mainCamera.GetComponent<Animator>().SetBool("Enable", false);
             mainCamera.GetComponent<Animator>().SetTrigger("Close");
         } else {

@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class SC_PopClick : MonoBehaviour {
 
-	AudioSource AudioSource;
+	AudioSource audioSource;
 	public bool imCanvas;
 	public int optionClick;
 	public bool imShop;
 
 	void Start () {
-		AudioSource = gameObject.AddComponent<AudioSource> ();
+		audioSource = gameObject.AddComponent<AudioSource> ();
 	}
 	void OnMouseDown(){
 		if (!imCanvas) {
@@ -17,7 +17,7 @@ public class SC_PopClick : MonoBehaviour {
 				GetComponent<Rigidbody> ().AddForce (new Vector3 (0, 0, -40), ForceMode.Impulse);
 
 				// Pain clips 1 to 4, since the integer upper bound is excluded.
-				AudioSource.PlayOneShot (Resources.Load ("Sfx/Homun/Pain"+Random.Range(1,5)) as AudioClip);
+				audioSource.PlayOneShot (Resources.Load ("Sfx/Homun/Pain"+Random.Range(1,5)) as AudioClip);
 			}
 			GameObject.Find ("MainControl").GetComponent<SC_PopPups> ().GotoThePopPup (optionClick);	
 		} else {

@@ -100,8 +100,8 @@ public class SC_SaveControl : MonoBehaviour {
     /// </summary>
     private void LockAll() {
         for (int i = 2; i < 7; i++) {
-            string peso = "Weapon" + i;
-            PlayerPrefs.SetInt(peso, 0);
+            string weaponName = "Weapon" + i;
+            PlayerPrefs.SetInt(weaponName, 0);
         }
 
         PlayerPrefs.SetInt("Homun2", 0);

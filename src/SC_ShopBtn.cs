@@ -32,7 +32,7 @@ public class SC_ShopBtn : MonoBehaviour {
 	/// refreshes the shown price.
 	/// </summary>
 	public void ClickToBuy(){
-		string eggTypeDebug = " ";
+		string eggType = " ";
 		if (mainControl.GetComponent<SC_SaveControl> ().GetCoins () >= price) {
 			mainControl.GetComponent<SC_SaveControl> ().BuyWithCoins (price);
 			// Unlocking happens once; later purchases only charge and spawn.
@@ -63,27 +63,27 @@ public class SC_ShopBtn : MonoBehaviour {
 
 			}else{
 
-				// Any other unlock string leaves eggTypeDebug as a single space, and that is then
+				// Any other unlock string leaves eggType as a single space, and that is then
 				// sent as the egg material.
 				switch (unlockString) {
 				case "Homun1":
-					eggTypeDebug = "Default";
+					eggType = "Default";
 					break;
 				case "Homun2":
-					eggTypeDebug = "Sea";
+					eggType = "Sea";
 					break;
 				case "Homun3":
-					eggTypeDebug = "Rat";
+					eggType = "Rat";
 					break;
 				}
 
-				Debug.Log ("Compra huevo de tipo: "+eggTypeDebug+" desde objeto "+gameObject.name);
+				Debug.Log ("Compra huevo de tipo: "+eggType+" desde objeto "+gameObject.name);
 				Vector3 eggPosition = GameObject.Find ("_NewEggsPlace").transform.position;
 				eggPosition = new  Vector3 (eggPosition.x, eggPosition.y + Random.Range (0,0.5f),eggPosition.z);
 				GameObject eggObject = Resources.Load ("Prefabs/PF_BowlEgg")  as GameObject;
 				// This writes to the loaded prefab asset, not to a clone, so the material carries
 				// over to every later spawn from it.
-				eggObject.GetComponent<SC_EggMaterial>().eggMaterial=eggTypeDebug;
+				eggObject.GetComponent<SC_EggMaterial>().eggMaterial=eggType;
 				eggObject.GetComponent<SC_EggMaterial>().ValidateMaterial();
 
 				Instantiate (eggObject, eggPosition, eggObject.transform.rotation);

@@ -24,8 +24,8 @@ public class SC_Weapon_Trigger : MonoBehaviour {
 				inUse = true;
 				// Retagging to Pain makes this mine able to set off other mines.
 				gameObject.tag = "Pain";
-				Behaviour fire = gameObject.GetComponent("Halo") as Behaviour;
-				fire.enabled = false;
+				Behaviour halo = gameObject.GetComponent("Halo") as Behaviour;
+				halo.enabled = false;
 				gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 				// The trigger radius grows to 0.5 so the blast reaches its surroundings.
 				gameObject.GetComponent<SphereCollider> ().radius = 0.5f;
@@ -65,8 +65,8 @@ public class SC_Weapon_Trigger : MonoBehaviour {
 				if (inUse) break;
 				inUse = true;
 				gameObject.tag = "Pain";
-				Behaviour notParticle = gameObject.GetComponent ("Halo") as Behaviour;
-				notParticle.enabled = false;
+				Behaviour halo = gameObject.GetComponent ("Halo") as Behaviour;
+				halo.enabled = false;
 				gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 				gameObject.GetComponent<SphereCollider> ().radius = 0.5f;
 				GameObject smoke = Resources.Load ("Prefabs/ExplosionMobile")  as GameObject;

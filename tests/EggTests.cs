@@ -1,4 +1,4 @@
-// Jobs 5 to 7: pumpkin and Easter eggs, the ad after every third creature, creature looks.
+// Pumpkin and Easter eggs, the ad after every third creature, creature looks.
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 16 to 19: pop-ups and links, more coins for an ad, unlock all, analytics.
+// Pop-ups and links, more coins for an ad, unlock all, analytics.
 using System;
 using System.Linq;
 using UnityEngine;

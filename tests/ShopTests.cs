@@ -1,4 +1,4 @@
-// Jobs 8 to 11: coins and progress kept, the egg shop, bowl eggs and the tool box.
+// Coins and progress kept, the egg shop, bowl eggs and the tool box.
 using System;
 using System.IO;
 using UnityEngine;

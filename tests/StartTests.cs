@@ -1,4 +1,4 @@
-// Jobs 1 to 4: splash, game start, touch and the hatch of an egg.
+// Splash, game start, touch and the hatch of an egg.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

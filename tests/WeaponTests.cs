@@ -1,4 +1,4 @@
-// Jobs 12 to 15 and 20: melee weapons, the laser gun, mines and traps, cure bands, ammo.
+// Melee weapons, the laser gun, mines and traps, cure bands, ammo.
 using System.Linq;
 using UnityEngine;
 using Xunit;
